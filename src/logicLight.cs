@@ -1,0 +1,123 @@
+using UnityEngine;
+
+/// <summary class="logicLight">
+/// script représentatif du spotlight en ce qui concerne le detect de l'ennemi avec le raycast
+/// </summary>
+public class logicLight : MonoBehaviour
+{
+    public float raycastLength = 20f;
+    public int numberOfRays = 360;
+    public float coneAngle = 45f;
+    public LayerMask layerMask;
+    /// <summary>
+    /// Reflects the latest ray sweep; detectedEnnemiID keeps the last enemy hit even after this
+    /// turns false.
+    /// </summary>
+    public bool detectEnnemi;
+    private int detectedEnnemiID;
+    public Light spotLight;
+
+
+
+    /// <summary function="Start">
+    /// fonction pour recuperer des objets de la scène
+    /// </summary>
+    void Start()
+    {
+        
+        spotLight = GetComponent<Light>();
+    }
+
+    /// <summary function="Update">
+    /// fonction pour updater et gérer l'activation du spotlight avec le bouton + lancer la detection
+    /// </summary>
+    void Update()
+    {
+        
+        if (Input.GetKeyDown(KeyCode.LeftControl))
+        {
+            // Left Ctrl toggles the light; while it is off, detection is cleared so no enemy
+            // fires.
+            spotLight.enabled = !spotLight.enabled;
+        }
+
+        // Lancer les raycasts que lorsque le spotlight est actif
+        if (spotLight.enabled)
+        {
+            
+            CastPylonRays();
+        }
+        else{
+            detectEnnemi = false;
+        }
+        
+    }
+
+
+    /// <summary function="CastPylonRays">
+    /// fonction pour executer le raycast du spotlight
+    /// </summary>
+    void CastPylonRays()
+    {
+        for (int i = 0; i < numberOfRays; i++)
+        {
+
+            // With 360 rays the angle is i*500/360 clamped to 0..22.5: ray 16 gives 22.2 degrees
+            // and every ray from 17 on gives 22.5. The negative bound is never reached since i is
+            // never negative.
+            float rayRotation = Mathf.Clamp((i * 500.0f) / numberOfRays, -coneAngle / 2, coneAngle / 2);
+            Vector3 rayDirection = Quaternion.Euler(0,rayRotation,0) * transform.forward;
+            
+            
+            
+
+            RaycastHit hit;
+
+            Vector3 lightPosition = transform.position;
+            
+            // Hits use a fixed length of 10; raycastLength only sets how far a missed ray is
+            // drawn.
+            if (Physics.Raycast(lightPosition, rayDirection, out hit, 10f))
+            {
+                
+
+
+                
+                Debug.DrawLine(lightPosition, hit.point, Color.red, 0);
+                if(hit.collider.CompareTag("ennemie")){
+                    
+                    detectEnnemi = true;
+                    // Objects tagged "ennemie" are expected to carry an Ennemie component.
+                    detectedEnnemiID = hit.collider.GetComponent<Ennemie>().ennemyID;
+                }
+ 
+
+
+
+            }
+            else 
+            {
+                Debug.DrawRay(lightPosition, rayDirection * raycastLength, Color.green, 0);
+                // cancel 
+                detectEnnemi = false;
+
+            }
+        }
+    }
+    
+    /// <summary function="getDetectEnnemi">
+    /// fonction permettant de savoi si l'on detect un ennemi avec le raycast
+    /// </summary>
+    /// <returns></returns>
+    public bool getDetectEnnemi(){
+        return detectEnnemi;
+    }
+
+    /// <summary function="getDetectedEnnemiID">
+    /// fonction pour recuperer l'id d'un ennemi detecté
+    /// </summary>
+    /// <returns> id de l'ennemi detecté </returns>
+    public int getDetectedEnnemiID(){
+        return detectedEnnemiID;
+    }
+}
