@@ -59,7 +59,7 @@ public class PlayerController : MonoBehaviour
             HandleCameraMovement();
 
             // canJump is only restored on the ground, so there is one jump per landing.
-            if (IsGrounded() && !canJump) 
+            if (IsGrounded() && !canJump && RigidbodyPlayer.velocity.y <= 0f) 
             {
                 canJump = true; 
             }
