@@ -17,7 +17,6 @@ public static class Scenes
     /// </summary>
     public static void Register()
     {
-        LayerMask.names[0] = "Default";
         LayerMask.names[8] = "Terrain";
 
         bullet = Make("Bullet", "Bullet", null, Vector3.zero, new Vector3(0.1f, 0.1f, 0.1f));

@@ -20,14 +20,7 @@ namespace UnityEngine
     /// <summary>An axis-aligned box of its transform's scale about its position.</summary>
     public class Collider : Component
     {
-        public Bounds bounds
-        {
-            get
-            {
-                Vector3 s = transform.localScale;
-                return new Bounds(transform.position, new Vector3(MathF.Abs(s.x), MathF.Abs(s.y), MathF.Abs(s.z)));
-            }
-        }
+        public Bounds bounds => new Bounds(transform.position, transform.localScale);
     }
 
     public class Collision
