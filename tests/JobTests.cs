@@ -104,8 +104,7 @@ public class JobTests
         Assert.Equal(1f, Player.position.x, 3);
         Assert.Equal(0f, Player.position.z, 3);
         Input.Press(KeyCode.LeftShift);
-        Frames(1);
-        Frames(10);
+        Frames(11);
         Assert.Equal(1.1f + 1.5f, Player.position.x, 3);
         Input.Release(KeyCode.LeftShift);
         Input.Press(KeyCode.C);

@@ -122,8 +122,8 @@ namespace UnityEngine
                 foreach (Collider other in others)
                 {
                     Bounds a = own.bounds, b = other.bounds;
-                    int axis = Enumerable.Range(0, 3).OrderBy(i => Overlap(a, b, i)).First();
                     if (Enumerable.Range(0, 3).Any(i => Overlap(a, b, i) <= Epsilon)) continue;
+                    int axis = Enumerable.Range(0, 3).OrderBy(i => Overlap(a, b, i)).First();
                     Vector3 position = body.transform.position;
                     position[axis] += Overlap(a, b, axis) * (a.center[axis] < b.center[axis] ? -1f : 1f);
                     body.transform.position = position;
