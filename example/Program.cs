@@ -48,10 +48,12 @@ public static class Program
                 // A button calls a public method of a component of the scene; the frame it is
                 // clicked in runs.
                 var flags = BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly;
-                var button = Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(b => b.GetType().GetMethod(words[1], flags, System.Type.EmptyTypes) != null);
-                button?.GetType().GetMethod(words[1], flags, System.Type.EmptyTypes).Invoke(button, null);
+                var button = Object.FindObjectsOfType<MonoBehaviour>()
+                    .Select(b => (behaviour: b, method: b.GetType().GetMethod(words[1], flags, System.Type.EmptyTypes)))
+                    .FirstOrDefault(b => b.method != null);
+                button.method?.Invoke(button.behaviour, null);
                 Engine.Frame();
-                return button != null;
+                return button.method != null;
             case "show" when words.Length == 1:
                 Show();
                 return true;
@@ -72,7 +74,8 @@ public static class Program
         foreach (var ennemie in Object.FindObjectsOfType<Ennemie>())
             Console.WriteLine($"enemy {ennemie.ennemyID}: health {ennemie.health}, position {ennemie.transform.position}");
         Transform[] objects = Object.FindObjectsOfType<Transform>();
-        if (objects.Any(t => t.name == "Capsule"))
-            Console.WriteLine($"capsules: {objects.Count(t => t.name == "Capsule")}, bullets: {objects.Count(t => t.CompareTag("Bullet"))}");
+        int capsules = objects.Count(t => t.name == "Capsule");
+        if (capsules > 0)
+            Console.WriteLine($"capsules: {capsules}, bullets: {objects.Count(t => t.CompareTag("Bullet"))}");
     }
 }
