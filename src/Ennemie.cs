@@ -89,7 +89,7 @@ public class Ennemie : MonoBehaviour
     /// <param name="collision"> variable qui représente l'objet de collision </param>
     void OnCollisionEnter(Collision collision)
     {
-        if (collision.gameObject.CompareTag("Bullet"))
+        if (collision.gameObject.CompareTag("Bullet") && health > 0)
         {
 
      

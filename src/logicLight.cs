@@ -59,13 +59,13 @@ public class logicLight : MonoBehaviour
     /// </summary>
     void CastPylonRays()
     {
+        // cancel 
+        detectEnnemi = false;
         for (int i = 0; i < numberOfRays; i++)
         {
 
-            // With 360 rays the angle is i*500/360 clamped to 0..22.5: ray 16 gives 22.2 degrees
-            // and every ray from 17 on gives 22.5. The negative bound is never reached since i is
-            // never negative.
-            float rayRotation = Mathf.Clamp((i * 500.0f) / numberOfRays, -coneAngle / 2, coneAngle / 2);
+            // The rays spread evenly across the cone, from -coneAngle/2 up to just under +coneAngle/2.
+            float rayRotation = Mathf.Clamp((i * coneAngle) / numberOfRays - coneAngle / 2, -coneAngle / 2, coneAngle / 2);
             Vector3 rayDirection = Quaternion.Euler(0,rayRotation,0) * transform.forward;
             
             
@@ -98,8 +98,6 @@ public class logicLight : MonoBehaviour
             else 
             {
                 Debug.DrawRay(lightPosition, rayDirection * raycastLength, Color.green, 0);
-                // cancel 
-                detectEnnemi = false;
 
             }
         }

@@ -211,6 +211,15 @@ public class JobTests
         Tap(KeyCode.LeftControl);
         Ennemie ahead = Object.FindObjectsOfType<Ennemie>().Single(e => e.transform.position.z > 1f);
         Assert.Equal((true, true, ahead.ennemyID), (light.spotLight.enabled, light.getDetectEnnemi(), light.getDetectedEnnemiID()));
+        // The enemy on the cone's left half, then the light raised so that the rays past it miss.
+        Turn(15f);
+        Frames(1);
+        Assert.True(light.getDetectEnnemi());
+        Input.SetAxis("Mouse Y", 20f / 8f);
+        Frames(1);
+        Input.SetAxis("Mouse Y", 0f);
+        Frames(1);
+        Assert.True(light.getDetectEnnemi());
         Tap(KeyCode.LeftControl);
         Assert.Equal((false, false), (light.spotLight.enabled, light.getDetectEnnemi()));
     }
