@@ -21,13 +21,12 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     public float moveSpeed;
     private Rigidbody RigidbodyPlayer;
-    private float iniYScale;
+    private float iniYPosition;
 
     /// <summary>
-    /// Holds the starting field of view rather than a scale; the zoom returns to it when the right
-    /// button is released.
+    /// The starting field of view; the zoom returns to it when the right button is released.
     /// </summary>
-    private float iniScale;
+    private float iniFieldOfView;
 
 
     /// <summary function="Start">
@@ -36,14 +35,14 @@ public class PlayerController : MonoBehaviour
     private void Start()
     {
         Cursor.lockState = CursorLockMode.Locked;
-        iniScale = Camera.main.fieldOfView;
+        iniFieldOfView = Camera.main.fieldOfView;
         moveSpeed = moveSpeedIni;
 
         RigidbodyPlayer = GetComponent<Rigidbody>();
         // Physics may not tip the body over; yaw is set directly in HandleCameraMovement instead.
         RigidbodyPlayer.freezeRotation = true;
 
-        iniYScale = transform.localPosition.y;
+        iniYPosition = transform.localPosition.y;
     }
 
 
@@ -87,7 +86,7 @@ public class PlayerController : MonoBehaviour
             ChangeView(50f);
             
         }else{
-            Camera.main.fieldOfView = iniScale;
+            Camera.main.fieldOfView = iniFieldOfView;
         }
 
 
