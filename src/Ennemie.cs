@@ -79,7 +79,7 @@ public class Ennemie : MonoBehaviour
     /// </summary>
     void Update()
     {
-        shootPLayer();
+        shootPlayer();
         
     }
 
@@ -129,10 +129,10 @@ public class Ennemie : MonoBehaviour
 
     }
 
-    /// <summary function="shootPLayer">
+    /// <summary function="shootPlayer">
     /// fonction de check pour faire le tir de l'ennemi sur le spotlight -> si le joueur n'est pas dans la lumière l'ennemi ne tire pas
     /// </summary>
-    void shootPLayer(){
+    void shootPlayer(){
 
         if (light != null)
         {
