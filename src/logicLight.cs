@@ -45,7 +45,7 @@ public class logicLight : MonoBehaviour
         if (spotLight.enabled)
         {
             
-            CastPylonRays();
+            CastConeRays();
         }
         else{
             detectEnnemi = false;
@@ -54,10 +54,10 @@ public class logicLight : MonoBehaviour
     }
 
 
-    /// <summary function="CastPylonRays">
+    /// <summary function="CastConeRays">
     /// fonction pour executer le raycast du spotlight
     /// </summary>
-    void CastPylonRays()
+    void CastConeRays()
     {
         // cancel 
         detectEnnemi = false;
