@@ -47,11 +47,11 @@ public class JobTests
         Input.Release(key);
     }
 
-    static void Turn(float degrees)
+    static void Turn(float degrees, string axis = "Mouse X")
     {
-        Input.SetAxis("Mouse X", degrees / 8f);
+        Input.SetAxis(axis, degrees / 8f);
         Frames(1);
-        Input.SetAxis("Mouse X", 0f);
+        Input.SetAxis(axis, 0f);
     }
 
     static T Find<T>() where T : Component => Object.FindObjectsOfType<T>().FirstOrDefault();
@@ -215,9 +215,7 @@ public class JobTests
         Turn(15f);
         Frames(1);
         Assert.True(light.getDetectEnnemi());
-        Input.SetAxis("Mouse Y", 20f / 8f);
-        Frames(1);
-        Input.SetAxis("Mouse Y", 0f);
+        Turn(20f, "Mouse Y");
         Frames(1);
         Assert.True(light.getDetectEnnemi());
         Tap(KeyCode.LeftControl);
